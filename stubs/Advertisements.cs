@@ -1,0 +1,36 @@
+// Stand-in for the Unity Ads SDK: no ad server. Ready once initialized; a shown ad is printed and
+// reports Finished to its callback.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+	public enum ShowResult { Failed, Skipped, Finished }
+
+	public class ShowOptions
+	{
+		public Action<ShowResult> resultCallback { get; set; }
+	}
+
+	public static class Advertisement
+	{
+		internal static bool initialized;
+		public static bool isShowing { get; private set; }
+
+		public static void Initialize (string gameId)
+		{
+			if (!initialized)
+				Debug.Log ("Unity Ads initialized for " + gameId);
+			initialized = true;
+		}
+
+		public static bool IsReady (string placementId = null) => initialized;
+
+		public static void Show (string placementId = "video", ShowOptions options = null)
+		{
+			isShowing = true;
+			Debug.Log ("Unity Ads shows " + placementId);
+			isShowing = false;
+			options?.resultCallback?.Invoke (ShowResult.Finished);
+		}
+	}
+}
