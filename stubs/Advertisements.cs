@@ -14,7 +14,8 @@ namespace UnityEngine.Advertisements
 	public static class Advertisement
 	{
 		internal static bool initialized;
-		public static bool isShowing { get; private set; }
+		// A shown ad has ended by the time Show returns.
+		public static bool isShowing => false;
 
 		public static void Initialize (string gameId)
 		{
@@ -27,9 +28,7 @@ namespace UnityEngine.Advertisements
 
 		public static void Show (string placementId = "video", ShowOptions options = null)
 		{
-			isShowing = true;
 			Debug.Log ("Unity Ads shows " + placementId);
-			isShowing = false;
 			options?.resultCallback?.Invoke (ShowResult.Finished);
 		}
 	}

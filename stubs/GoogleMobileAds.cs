@@ -57,7 +57,6 @@ namespace GoogleMobileAds.Api
 		public void LoadAd (AdRequest request) => Engine.nextFrame.Add (() => {
 			if (destroyed) return;
 			loaded = true;
-			if (this is BannerView) Debug.Log ("AdMob shows a banner");
 			OnAdLoaded?.Invoke (this, EventArgs.Empty);
 		});
 
@@ -76,7 +75,9 @@ namespace GoogleMobileAds.Api
 
 	public class BannerView : Ad
 	{
-		public BannerView (string adUnitId, AdSize adSize, AdPosition position) : base ("banner") { }
+		// A banner shows as soon as it has loaded.
+		public BannerView (string adUnitId, AdSize adSize, AdPosition position) : base ("banner") =>
+			OnAdLoaded += (sender, args) => Debug.Log ("AdMob shows a banner");
 	}
 
 	public class InterstitialAd : Ad
