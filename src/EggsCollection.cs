@@ -32,6 +32,8 @@ public class EggsCollection : MonoBehaviour
             audioSource.PlayOneShot(CheckPointSound);
             audioSource.Play();
             nextCheckPoint.gameObject.SetActive(true);
+            // Cleared so that touching this egg again before it is destroyed doesn't count it twice.
+            nextCheckPoint = null;
             Destroy(this.gameObject, 0.3f);
         }
     }

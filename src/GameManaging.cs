@@ -208,9 +208,8 @@ public class GameManaging : MonoBehaviour {
 				ShowAdsInterstitial ();
 				ScoreStop = 1;
 			}
-			// This check is separate from the win/timeout chain, so it is evaluated even in a
-			// frame that already ended the mission.
-			if (FPSPlayer.LoadleveStat) {
+			// A death ends the chain, so a win or timeout in the same frame shows one result.
+			else if (FPSPlayer.LoadleveStat) {
 
 				PlayerPrefs.SetInt ("bullet", Main_Menu.BulletsAdd);
 				MissionFailCanvas.gameObject.SetActive (true);
@@ -272,7 +271,7 @@ public class GameManaging : MonoBehaviour {
 				ShowAdsInterstitial ();
 				ScoreStop = 1;
 			} 
-			if (FPSPlayer.LoadleveStat) {
+			else if (FPSPlayer.LoadleveStat) {
 
 				PlayerPrefs.SetInt ("bullet", Main_Menu.BulletsAdd);
 				MissionFailCanvas.gameObject.SetActive (true);
@@ -307,7 +306,7 @@ public class GameManaging : MonoBehaviour {
 				ShowAdsInterstitial ();
 				ScoreStop = 1;
 			}
-			if (FPSPlayer.LoadleveStat) {
+			else if (FPSPlayer.LoadleveStat) {
 
 				PlayerPrefs.SetInt ("bullet", Main_Menu.BulletsAdd);
 				MissionFailCanvas.gameObject.SetActive (true);
@@ -341,7 +340,7 @@ public class GameManaging : MonoBehaviour {
 				ShowAdsInterstitial ();
 				ScoreStop = 1;
 			}
-			if (FPSPlayer.LoadleveStat) {
+			else if (FPSPlayer.LoadleveStat) {
 
 				PlayerPrefs.SetInt ("bullet", Main_Menu.BulletsAdd);
 				MissionFailCanvas.gameObject.SetActive (true);
@@ -411,12 +410,15 @@ public class GameManaging : MonoBehaviour {
 		Time.timeScale = 1;}
 
 		public void MainManu(){
+			Time.timeScale = 1;
 			SceneManager.LoadScene("MainMenu");}
 
 		public void Restart(){
+		Time.timeScale = 1;
 		SceneManager.LoadScene(SceneManager.GetActiveScene().name);}
 
 		public void NextLevel(){
+		Time.timeScale = 1;
 		// Relies on scenes being ordered in the build settings so that the next build index is the
 		// next level.
 		SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + 1);}

@@ -71,7 +71,10 @@ public class GameTests {
 			var next = i < 2 ? Scenes.Eggs[i + 1] : Scenes.CheckPoint;
 			Assert.False (next.activeSelf);
 			Assert.True (Scenes.Egg ());
+			// The same egg touched again before it goes counts once.
+			Scenes.Eggs[i].SendMessage ("OnCollisionEnter", new Collision { gameObject = Scenes.Player });
 			Frame ();
+			Assert.Equal (2 - i, GameManaging.EggsCount);
 			Assert.True (next.activeSelf);
 			Frame ();
 			Assert.True (Scenes.Eggs[i]);
@@ -156,6 +159,13 @@ public class GameTests {
 		game.Resume ();
 		Frame ();
 		Assert.True (game.MissionTime < time);
+		// Restarting from the pause menu starts the new level's clock.
+		game.Paused ();
+		game.Restart ();
+		Frame ();
+		time = Scenes.Game.MissionTime;
+		Frame ();
+		Assert.True (Scenes.Game.MissionTime < time);
 	}
 
 	[Fact]
@@ -223,12 +233,12 @@ public class GameTests {
 		Kill (3);
 		Assert.True (game.MissionCompCanvas.activeSelf);
 		Assert.False (game.MissionFailCanvas.activeSelf);
-		// Mission 3 checks the death apart, in the same frame as the win.
+		// Mission 3 too: the win comes before a death in the same frame.
 		game = Load (3);
 		FPSPlayer.LoadleveStat = true;
 		Kill (3);
 		Assert.True (game.MissionCompCanvas.activeSelf);
-		Assert.True (game.MissionFailCanvas.activeSelf);
+		Assert.False (game.MissionFailCanvas.activeSelf);
 		// Mission 6 needs both counters.
 		game = Load (6);
 		Kill (3);
