@@ -410,15 +410,15 @@ public class GameManaging : MonoBehaviour {
 		Time.timeScale = 1;}
 
 		public void MainManu(){
-			Time.timeScale = 1;
+			Resume ();
 			SceneManager.LoadScene("MainMenu");}
 
 		public void Restart(){
-		Time.timeScale = 1;
+		Resume ();
 		SceneManager.LoadScene(SceneManager.GetActiveScene().name);}
 
 		public void NextLevel(){
-		Time.timeScale = 1;
+		Resume ();
 		// Relies on scenes being ordered in the build settings so that the next build index is the
 		// next level.
 		SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + 1);}
