@@ -20,7 +20,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour {
 	/// <summary>
 	/// Set true only when an AdMob interstitial has loaded, and cleared on failure, open or close.
 	/// </summary>
-	private static bool addsready;
+	private static bool interstitialReady;
 	private bool isavailable= false;
 	public static bool isChartboostPlaying = false;
 	public static int Noads_State;
@@ -41,7 +41,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour {
 		// unchanged.
 		Noads_State = PlayerPrefs.GetInt ("DisplayAds", Noads_State);
 		string appId = "YOUR_ADMOB_APP_ID";
-		addsready = false;
+		interstitialReady = false;
 
 		MobileAds.Initialize (appId);
 
@@ -68,9 +68,9 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour {
 		Advertisement.Initialize ("YOUR_UNITY_ADS_GAME_ID");
 		// Requests a new AdMob interstitial only while none is ready, because RequestInterstitial
 		// destroys the existing one.
-		if (!addsready) {
+		if (!interstitialReady) {
 			this.RequestInterstitial();
-			addsready = false;
+			interstitialReady = false;
 		}
 		this.RequestRewardBasedVideo();
 		// Each Chartboost location is cached only if it isn't already, so repeated calls after
@@ -105,7 +105,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour {
 			case 0:
 				if (Chartboost.hasInterstitial (CBLocation.MainMenu))
 					Chartboost.showInterstitial (CBLocation.MainMenu);
-				else if (addsready)
+				else if (interstitialReady)
 					this.ShowInterstitial ();
 				else if (Advertisement.IsReady ())
 					Advertisement.Show ();
@@ -114,7 +114,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour {
 				break;
 
 			case 1:
-				if (addsready)
+				if (interstitialReady)
 					this.ShowInterstitial ();
 				else if (Chartboost.hasInterstitial (CBLocation.MainMenu))
 					Chartboost.showInterstitial (CBLocation.MainMenu);
@@ -126,7 +126,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour {
 			case 2:
 				if (Advertisement.IsReady ())
 					Advertisement.Show ();
-				else if (addsready)
+				else if (interstitialReady)
 					this.ShowInterstitial ();
 				else if (Chartboost.hasInterstitial (CBLocation.MainMenu))
 					Chartboost.showInterstitial (CBLocation.MainMenu);
@@ -309,14 +309,14 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour {
 	public void HandleInterstitialLoaded(object sender, EventArgs args)
 	{
 		MonoBehaviour.print("HandleInterstitialLoaded event received");
-		addsready = true;
+		interstitialReady = true;
 	}
 
 	public void HandleInterstitialFailedToLoad(object sender, AdFailedToLoadEventArgs args)
 	{
 		MonoBehaviour.print(
 			"HandleInterstitialFailedToLoad event received with message: " + args.Message);
-		addsready = false;
+		interstitialReady = false;
 	}
 
 	public void HandleInterstitialOpened(object sender, EventArgs args)
@@ -324,13 +324,13 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour {
 		MonoBehaviour.print("HandleInterstitialOpened event received");
 		// Clearing the flag on open means a spent interstitial is never shown twice, and the next
 		// CacheAds requests a fresh one.
-		addsready = false;
+		interstitialReady = false;
 	}
 
 	public void HandleInterstitialClosed(object sender, EventArgs args)
 	{
 		MonoBehaviour.print("HandleInterstitialClosed event received");
-		addsready = false;
+		interstitialReady = false;
 	}
 
 	public void HandleInterstitialLeftApplication(object sender, EventArgs args)
